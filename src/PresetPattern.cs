@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PresetPattern : MonoBehaviour
+{
+    public List<RingElement> RingList;
+    public int HitCounter;
+}

@@ -1,0 +1,8 @@
+public enum RotationType
+{
+    Random,
+    ChangeDirection,
+    HomogeneousRotation,
+    ConstantRotateSpeed,
+    Mixed
+}

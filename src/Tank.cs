@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Tank : MonoBehaviour
+{
+    public string myName;
+}
