@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.GameCenter;
 
 /// <summary>
 /// The first instance to run Start keeps the static reference; later instances leave it unchanged.
@@ -8,6 +9,7 @@ public class Leaderboard : MonoBehaviour
 {
   public static Leaderboard instance;
   public bool isLoginInGameCenter = true;
+  const string leaderboardId = "Leaderboard_Level";
 
   // Use this for initialization
   void Start()
@@ -24,12 +26,12 @@ public class Leaderboard : MonoBehaviour
 
   void AuthenticateUser()
   {
-
+    Social.localUser.Authenticate(AuthenticatedSuccess);
   }
 
   public void ResetAchievements()
   {
-
+    GameCenterPlatform.ResetAllAchievements(ResetSuccess);
   }
 
   public void ResetSuccess(bool isSuccess)
@@ -74,7 +76,7 @@ public class Leaderboard : MonoBehaviour
 
   public void SendScoreLeaderboard(int score)
   {
-
+    Social.ReportScore(score, leaderboardId, SendScoreSuccess);
   }
 
   public void SendScoreSuccess(bool isSuccess)
@@ -83,11 +85,12 @@ public class Leaderboard : MonoBehaviour
 
   public void ShowLeaderboard()
   {
+    Social.ShowLeaderboardUI();
   }
 
   public void ShowAchivement()
   {
-
+    Social.ShowAchievementsUI();
   }
 
   private string getAchievementID()
@@ -359,6 +362,7 @@ public class Leaderboard : MonoBehaviour
     else
       acheivementId = GetIphoneAchievementIDByGamePlay(gameplay);
 
+    Social.ReportProgress(acheivementId, 100, SuccessAchievement);
   }
 
   /// <summary>

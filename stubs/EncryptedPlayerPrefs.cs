@@ -11,5 +11,6 @@ public static class EncryptedPlayerPrefs
     {
         PlayerPrefs.SetInt(key, value);
         PlayerPrefs.SetString(key + "_hash", Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(key + ":" + value))));
+        Debug.Log("EncryptedPlayerPrefs: " + key + " = " + value);
     }
 }
