@@ -19,17 +19,20 @@ public class RotateInputData : MonoBehaviour
 
     public void SetRingNumber()
     {
-        // Convert.ToInt32 throws on non-numeric or out-of-range text; an empty field also fails.
-        ringNumber = System.Convert.ToInt32(ringInput.text);
+        // An empty field or text that is no whole number keeps the value set before.
+        if (int.TryParse(ringInput.text, out int value))
+            ringNumber = value;
     }
 
     public void SetRotationType()
     {
-        rotationType = System.Convert.ToInt32(rotationTypeInput.text);
+        if (int.TryParse(rotationTypeInput.text, out int value))
+            rotationType = value;
     }
 
     public void SetDuration()
     {
-        duration = System.Convert.ToInt32(durationInput.text);
+        if (int.TryParse(durationInput.text, out int value))
+            duration = value;
     }
 }

@@ -330,7 +330,14 @@ public class GameTests
         data.ringInput.text = "3";
         data.SetRingNumber();
         Assert.Equal(3, data.ringNumber);
-        Assert.Throws<FormatException>(data.SetDuration);
+        data.ringInput.text = "";
+        data.SetRingNumber();
+        Assert.Equal(3, data.ringNumber);
+        data.rotationTypeInput.text = "abc";
+        data.SetRotationType();
+        data.SetDuration();
+        Assert.Equal(0, data.rotationType);
+        Assert.Equal(0, data.duration);
     }
 
     [Fact]
