@@ -142,7 +142,7 @@ public class GameManager : MonoBehaviour
         }
         // Only tall aspect ratios widen the view, e.g. 2340 by 1080 gives about 2.17 and a field
         // of view of 65.
-        if ((float)Screen.height / (float)Screen.width > 1.9f) {
+        if ((float)Screen.height / Screen.width > 1.9f) {
             Camera.main.fieldOfView = 65;
         }
 
