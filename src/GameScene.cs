@@ -102,7 +102,7 @@ public static class GameScene
         colorManager.ColorArray = new ColorObj[3];
         for (int i = 0; i < colorManager.ColorArray.Length; i++) {
             colorManager.ColorArray[i] = new ColorObj { StackArray = new Color32[4] };
-            for (int c = 0; c < 4; c++)
+            for (int c = 0; c < colorManager.ColorArray[i].StackArray.Length; c++)
                 colorManager.ColorArray[i].StackArray[c] = new Color32((byte)(60 * c), (byte)(100 * i), 200, 255);
         }
         RockManager rockManager = Add<RockManager>("RockManager", root);
